@@ -65,7 +65,7 @@ public class TitleScreenScript : MonoBehaviour {
 		// "ROLL ME" and 0. Text is appended, so the label must be empty before this runs.
 		for (int i = 0; i < 10; i++) 
 		{
-			lbl_score.GetComponent<UILabel> ().text += string.Format ("{0:###,###,###,##0} - {1}\n", 
+			lbl_score.GetComponent<UILabel> ().text += string.Format ("{0} - {1:###,###,###,##0}\n", 
 				PlayerPrefs.GetString (i + "HName", "ROLL ME"), PlayerPrefs.GetInt (i + "HScore", 0));
 		}
 
