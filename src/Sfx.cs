@@ -22,7 +22,7 @@ public class Sfx : MonoBehaviour {
 	void Update () {
 
 	}
-	void Sounds()
+	public void Sounds()
 	{
 		if(!PlayerPrefs.HasKey("SFX"))
 		{

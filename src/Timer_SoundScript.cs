@@ -112,7 +112,8 @@ public class Timer_SoundScript : MonoBehaviour {
 						PowerUps.Instance.Slow();
 						timeElapsed = 0;
 					}
-					timeElapsed++;
+					else
+						timeElapsed++;
 				}
 				if(timeRemaining <= 10){
 					Debug.Log("10 Seconds Remaining");

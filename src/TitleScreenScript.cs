@@ -105,6 +105,7 @@ public class TitleScreenScript : MonoBehaviour {
 		// below.
 		PlayerPrefs.DeleteAll ();
 		Bgm.Instance.Sounds ();
+		Sfx.Instance.Sounds ();
 		// Cleared first because GetScoreAndSound appends to the label.
 		lbl_score.GetComponent<UILabel>().text = string.Empty;
 		GetScoreAndSound ();

@@ -49,7 +49,7 @@ public class MenuTests : GameTest {
 		Act("click BGM", "click SFX", "click ResetData", "click OkReset");
 		Assert.False(PlayerPrefs.HasKey("0HName"));
 		Assert.Equal(1, PlayerPrefs.GetInt("BGM"));
-		Assert.True(Bgm.Instance.isBgmOn);
+		Assert.True(Bgm.Instance.isBgmOn && Sfx.Instance.isSfxOn);
 		Assert.StartsWith("lbl_score: \"ROLL ME - 0 |", Line("lbl_score"));
 		Assert.Equal("bg_bgm: sprite CheckBox_Checked " + white, Line("bg_bgm"));
 		Assert.Equal("bg_sfx: sprite CheckBox_Checked " + white, Line("bg_sfx"));

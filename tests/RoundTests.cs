@@ -45,13 +45,13 @@ public class RoundTests : GameTest {
 	[Fact]
 	public void SlowTimeFromStockMakesTicksTakeTwoSeconds()
 	{
-		PlayerPrefs.SetInt("SlowTime", 1);
+		PlayerPrefs.SetInt("SlowTime", 2);
 		Load(3);
 		Act("click Slow");
 		Assert.False(PowerUps.Instance.isInSlow);
 		Act("wait 3", "click Slow");
 		Assert.True(PowerUps.Instance.isInSlow);
-		Assert.Equal(0, PlayerPrefs.GetInt("SlowTime"));
+		Assert.Equal(1, PlayerPrefs.GetInt("SlowTime"));
 		Act("wait 2");
 		Assert.Equal("Timer_SoundScript: \"0:59\"", Clock());
 		Act("wait 1");
@@ -61,6 +61,12 @@ public class RoundTests : GameTest {
 		Assert.False(PowerUps.Instance.isInSlow);
 		Act("wait 1");
 		Assert.Equal("Timer_SoundScript: \"0:51\"", Clock());
+		// A second slow in the round lasts as long as the first.
+		Act("click Slow", "wait 14");
+		Assert.Equal("Timer_SoundScript: \"0:44\"", Clock());
+		Assert.True(PowerUps.Instance.isInSlow);
+		Act("wait 1");
+		Assert.False(PowerUps.Instance.isInSlow);
 		// None left in stock.
 		Act("click Slow");
 		Assert.False(PowerUps.Instance.isInSlow);
