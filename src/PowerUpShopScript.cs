@@ -64,7 +64,7 @@ public class PowerUpShopScript : MonoBehaviour {
     /// CloseMessage must always come in pairs.
     /// </summary>
     bool _switch = true;
-    Color32 myColor = new Color32(19,255,0,255);
+    Color32 green = new Color32(19,255,0,255);
     Color32 white = new Color32(255,255,255,255);
 	void Start () {
         Instance = this;
@@ -150,7 +150,7 @@ public class PowerUpShopScript : MonoBehaviour {
         else
         {
             buttonPressed = ButtonPressed.Plus30Seconds;
-            btn_plus30.GetChild(0).GetComponent<UISlicedSprite>().color = myColor;
+            btn_plus30.GetChild(0).GetComponent<UISlicedSprite>().color = green;
             btn_reduce.GetChild(0).GetComponent<UISlicedSprite>().color = white;
             btn_multiplier.GetChild(0).GetComponent<UISlicedSprite>().color = white;
             btn_slowTime.GetChild(0).GetComponent<UISlicedSprite>().color = white;
@@ -179,7 +179,7 @@ public class PowerUpShopScript : MonoBehaviour {
             buttonPressed = ButtonPressed.Multiplier;
             btn_plus30.GetChild(0).GetComponent<UISlicedSprite>().color = white;
             btn_reduce.GetChild(0).GetComponent<UISlicedSprite>().color = white;
-            btn_multiplier.GetChild(0).GetComponent<UISlicedSprite>().color = myColor;
+            btn_multiplier.GetChild(0).GetComponent<UISlicedSprite>().color = green;
             btn_slowTime.GetChild(0).GetComponent<UISlicedSprite>().color = white;
         }
     }
@@ -205,7 +205,7 @@ public class PowerUpShopScript : MonoBehaviour {
         {
             buttonPressed = ButtonPressed.Reduce1Color;
             btn_plus30.GetChild(0).GetComponent<UISlicedSprite>().color = white;
-            btn_reduce.GetChild(0).GetComponent<UISlicedSprite>().color = myColor;
+            btn_reduce.GetChild(0).GetComponent<UISlicedSprite>().color = green;
             btn_multiplier.GetChild(0).GetComponent<UISlicedSprite>().color = white;
             btn_slowTime.GetChild(0).GetComponent<UISlicedSprite>().color = white;
         }
@@ -234,7 +234,7 @@ public class PowerUpShopScript : MonoBehaviour {
             btn_plus30.GetChild(0).GetComponent<UISlicedSprite>().color = white;
             btn_reduce.GetChild(0).GetComponent<UISlicedSprite>().color = white;
             btn_multiplier.GetChild(0).GetComponent<UISlicedSprite>().color = white;
-            btn_slowTime.GetChild(0).GetComponent<UISlicedSprite>().color = myColor;
+            btn_slowTime.GetChild(0).GetComponent<UISlicedSprite>().color = green;
         }
     }
 

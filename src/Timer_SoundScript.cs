@@ -52,7 +52,7 @@ public class Timer_SoundScript : MonoBehaviour {
 	[SerializeField]
 	private float reduceFrequency =0.12f;
 	private float timeElapsed;
-	private decimal byteTheDust = 0.998m;
+	private decimal timerFill = 0.998m;
 	private bool isMultiply;
 	private bool isSlow;
 	private bool isReduce;
@@ -136,14 +136,14 @@ public class Timer_SoundScript : MonoBehaviour {
 	{
 			// The meter starts at 0.998 and loses 0.002 per call at normal speed, 0.001 when
 			// slowed. With 0.12 s calls that is 499 calls, about 60 s, to empty.
-			t_timerSprite.GetComponent<UIFilledSprite>().fillAmount = (float)byteTheDust;
+			t_timerSprite.GetComponent<UIFilledSprite>().fillAmount = (float)timerFill;
 			if(tickFrequency == 1)
 			{
-				byteTheDust-= 0.002m;
+				timerFill-= 0.002m;
 			}
 			else
 			{
-				byteTheDust-= 0.001m;
+				timerFill-= 0.001m;
 			}
 				
 	}
