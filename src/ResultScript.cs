@@ -160,10 +160,9 @@ public class ResultScript : MonoBehaviour {
     {
         // FeedLink is passed as the link; the target id stays empty, which posts to the user's own
         // feed.
-        string toId = FeedLink;
         FB.Feed(
             toId: "",
-            link: toId,
+            link: FeedLink,
             linkName: FeedLinkName,
             linkCaption: FeedLinkCaption,
             linkDescription: FeedLinkDescription,

@@ -161,7 +161,7 @@ public class TitleScreenScript : MonoBehaviour {
 		bg_bgm.GetComponent<UISlicedSprite> ().spriteName = 
 			(bg_bgm.GetComponent<UISlicedSprite>().spriteName == "CheckBox_Checked") ? "CheckBox_Unchecked" : "CheckBox_Checked";
 
-		Bgm.Instance.BGM (bg_bgm.GetComponent<UISlicedSprite> ().spriteName.ToString ());
+		Bgm.Instance.BGM (bg_bgm.GetComponent<UISlicedSprite> ().spriteName);
 	}
 
 	void SFX()
@@ -169,7 +169,7 @@ public class TitleScreenScript : MonoBehaviour {
 		bg_sfx.GetComponent<UISlicedSprite> ().spriteName = 
 			(bg_sfx.GetComponent<UISlicedSprite>().spriteName == "CheckBox_Checked") ? "CheckBox_Unchecked" : "CheckBox_Checked";
 
-		Sfx.Instance.SFX (bg_sfx.GetComponent<UISlicedSprite> ().spriteName.ToString ());
+		Sfx.Instance.SFX (bg_sfx.GetComponent<UISlicedSprite> ().spriteName);
 		// Played after the new SFX setting is passed on, unlike the other handlers.
 		Sfx.Instance.PlaySFX (3);
 	}
